@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class BeamButtonAction : MonoBehaviour, IPointerUpHandler, IPointerDownHandler
+{
+    //押した時
+    public void OnPointerDown(PointerEventData ped)
+    {
+        var energy = GameManagerScript.instance.energy;
+        if (energy > 0)
+        {
+            GameManagerScript.instance.beamFrame = 0;
+            GameManagerScript.instance.isBeamButtonClicked = true;
+            SoundManagerScript.instance.playBeam();
+        }
+    }
+
+    //離した時
+    public void OnPointerUp(PointerEventData ped)
+    {
+        GameManagerScript.instance.isBeamButtonClicked = false;
+    }
+}
