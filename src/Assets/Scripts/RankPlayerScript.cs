@@ -4,14 +4,14 @@ using UnityEngine;
 
 public class RankPlayerScript : MonoBehaviour
 {
-    public RankShot1Script rankShot1Script = null;
-    public RankShot2Script rankShot2Script = null;
-    public RankShot3Script rankShot3Script = null;
-    public RankShot4Script rankShot4Script = null;
-    public RankShot5Script rankShot5Script = null;
-    public RankShot6Script rankShot6Script = null;
-    public RankShot7Script rankShot7Script = null;
-    public RankShot7SubScript rankShot7SubScript = null;
+    public UpgradeShot1Script rankShot1Script = null;
+    public UpgradeShot2Script rankShot2Script = null;
+    public UpgradeShot3Script rankShot3Script = null;
+    public UpgradeShot4Script rankShot4Script = null;
+    public UpgradeShot5Script rankShot5Script = null;
+    public UpgradeShot6Script rankShot6Script = null;
+    public UpgradeShot7Script rankShot7Script = null;
+    public UpgradeShot7SubScript rankShot7SubScript = null;
     public GameObject rankPlayerSubScript1 = null;
     public GameObject rankPlayerSubScript2 = null;
     public GameObject rankPlayerSubScript3 = null;
