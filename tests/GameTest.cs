@@ -1,0 +1,49 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.UI;
+using Xunit;
+
+// The engine stand-in is one world: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts from an empty world with its own game server stand-in, as the example starts them,
+// and fails when a script threw on the way.
+public abstract class GameTest : IDisposable
+{
+    protected readonly GameServer server = GameServer.Start();
+
+    protected GameTest()
+    {
+        Host.Reset();
+        UnityEngine.Random.InitState(7);
+        UnityPurchasing.SetPaying(false);
+        Scenes.stage = 1;
+        Scenes.mode = 1;
+        Scenes.booster = false;
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(AppContext.BaseDirectory, "data"));
+    }
+
+    public void Dispose()
+    {
+        string errors = string.Join("\n", Host.Errors);
+        Host.Reset();
+        server.Dispose();
+        Assert.Equal("", errors);
+    }
+
+    protected static string TextOf(string name) => GameObject.Find(name).GetComponent<Text>().text;
+
+    protected static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
+
+    protected static void RunUntil(Func<bool> done, int limit)
+    {
+        for (int i = 0; i < limit && !done(); i++)
+        {
+            Host.RunFrames(1);
+        }
+        Assert.True(done(), "not reached in " + limit + " frames");
+    }
+}
