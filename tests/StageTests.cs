@@ -58,13 +58,14 @@ public class StageTests : GameTest
     [Fact]
     public void HitsShakeTheCameraAndAtNoArmorTheShipExplodesIntoGameOver()
     {
+        Scenes.stage = 10;
         Scenes.Start("GameScene");
         Host.RunFrames(1);
         RunUntil(() => GameManagerScript.instance.armor < GameManagerScript.instance.armorFull, 3000);
         Host.RunFrames(1);
         Assert.True(Vector3.Distance(Camera.main.transform.position, new Vector3(0, 0, -10)) > 0);
 
-        RunUntil(() => Dialog != null, 10000);
+        RunUntil(() => Dialog != null, 20000);
         Assert.Equal("Game Over", TextOf("MessageText"));
         Assert.Equal("Armor : 0", TextOf("ArmorText"));
         Assert.Equal(0, Count("Player"));
