@@ -5,29 +5,13 @@ using Xunit;
 // PLAN jobs 3, 4 and 5: weapons by level, Focus, Beam, Bomb, enemies and bosses.
 public class CombatTests : GameTest
 {
-    private static GameManagerScript Game => GameManagerScript.instance;
-    private static PlayerScript Ship => GameObject.Find("Player").GetComponent<PlayerScript>();
-
-    // GameScene with a signed-in user of these levels.
-    private static void Play(User user, int stage = 1)
-    {
-        Scenes.stage = stage;
-        Scenes.Start("MissionScene");
-        user.idx = 1;
-        MissionManagerScript.instance.user = user;
-        Host.LoadScene("GameScene");
-        Host.RunFrames(1);
-    }
-
     private static T Spawn<T>(T prefab, float x, float y) where T : Object =>
         Object.Instantiate(prefab, new Vector3(x, y, 0), Quaternion.identity);
-
-    private static int Named(string name) => Host.Objects.Count(go => go.name == name);
 
     [Fact]
     public void TheShipFiresAtItsLevelsRateAndItsCrewFollowAndFire()
     {
-        Play(new User { shot1Level = 3, shot8Level = 3 });
+        Play(user: new User { shot1Level = 3, shot8Level = 3 });
         Host.RunFrames(59);
         Assert.Equal(12, Named("Shot1"));
         Assert.Equal(2, Named("Crew"));
@@ -50,7 +34,7 @@ public class CombatTests : GameTest
     {
         User user = new User();
         typeof(User).GetField("shot" + weapon + "Level").SetValue(user, level);
-        Play(user, 9);
+        Play(9, user: user);
         Enemy1Script target = Spawn(Game.enemy1Script, 250, 200);
         object shooter = weapon == 8 ? GameObject.Find("Crew").GetComponent<PlayerSubScript>() : Ship;
         foreach (string name in new[] { "shot" + weapon + "Script", "shot" + weapon + "SubScript" })
@@ -65,9 +49,29 @@ public class CombatTests : GameTest
     }
 
     [Fact]
+    public void ASparrowHomesOnTheFirstEnemyElseOnTheBoss()
+    {
+        Play(user: new User { shot5Level = 1 });
+        foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
+        {
+            Object.Destroy(enemy);
+        }
+        Host.RunFrames(1);
+        Spawn(Game.boss6Script, 300, 300);
+        Shot5Script toBoss = Spawn(Ship.shot5Script, 0, -200);
+        Host.RunFrames(10);
+        Assert.True(toBoss.transform.position.x > 20);
+
+        Spawn(Game.enemy1Script, -300, 300);
+        Shot5Script toEnemy = Spawn(Ship.shot5Script, 0, -200);
+        Host.RunFrames(10);
+        Assert.True(toEnemy.transform.position.x < -20);
+    }
+
+    [Fact]
     public void AShieldTakesEnemyShotsOnItselfUntilItsArmorIsSpent()
     {
-        Play(new User { shot4Level = 1 });
+        Play(user: new User { shot4Level = 1 });
         EnemyShot1Script enemyShot = Game.enemy3Script.enemyShot1Script;
         for (int i = 0; i < 2; i++)
         {
@@ -84,7 +88,7 @@ public class CombatTests : GameTest
     [Fact]
     public void FocusSlowsEnemiesAndTheirShotsAndDrainsFifteenEnergyASecondUntilReleasedOrEmpty()
     {
-        Play(new User { shot9Level = 2, shot10Level = 2 });
+        Play(user: new User { shot9Level = 2, shot10Level = 2 });
         Enemy1Script enemy = Spawn(Game.enemy1Script, 250, 300);
         EnemyShot1Script shot = Spawn(Game.enemy3Script.enemyShot1Script, -250, 300);
         shot.initSpeed = 300;
@@ -116,7 +120,7 @@ public class CombatTests : GameTest
     [Fact]
     public void TheBeamDamagesWhatIsOnItsLineAndDrainsThirtyEnergyASecond()
     {
-        Play(new User { shot9Level = 2, shot10Level = 2 }, 20);
+        Play(20, user: new User { shot9Level = 2, shot10Level = 2 });
         Enemy1Script onLine = Spawn(Game.enemy1Script, 0, -100);
         Enemy1Script aside = Spawn(Game.enemy1Script, 300, -100);
         LineRenderer beam = Ship.GetComponent<LineRenderer>();
@@ -137,7 +141,7 @@ public class CombatTests : GameTest
     [Fact]
     public void TheBombNeedsFiftyEnergyThenClearsEnemyShotsAndDamagesEnemiesAndTheBoss()
     {
-        Play(new User { shot9Level = 2, shot10Level = 2 }, 9);
+        Play(9, user: new User { shot9Level = 2, shot10Level = 2 });
         Enemy1Script enemy = Spawn(Game.enemy1Script, 250, 300);
         Spawn(Game.enemy3Script.enemyShot1Script, -250, 300);
         Spawn(Game.boss6Script, 0, 400);
@@ -167,7 +171,7 @@ public class CombatTests : GameTest
     [Fact]
     public void ABossTurnsToFeverBelowHalfThenExplodesTwentyFiveTimesBombsTheScreenAndIsGone()
     {
-        Play(new User());
+        Play(user: new User());
         Boss1Script boss = Spawn(Game.boss1Script, 0, 400);
         boss.damageProcess(Game.bossFull / 2 + 1, true);
         Host.RunFrames(10);

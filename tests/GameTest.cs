@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -34,9 +35,30 @@ public abstract class GameTest : IDisposable
         Assert.Equal("", errors);
     }
 
+    protected static GameManagerScript Game => GameManagerScript.instance;
+
+    protected static PlayerScript Ship => GameObject.Find("Player").GetComponent<PlayerScript>();
+
+    // GameScene, after MissionScene has taken the stage and mode, and the user (signed in) when one is given.
+    protected static void Play(int stage = 1, int mode = 1, User user = null)
+    {
+        Scenes.stage = stage;
+        Scenes.mode = mode;
+        Scenes.Start("MissionScene");
+        if (user != null)
+        {
+            user.idx = 1;
+            MissionManagerScript.instance.user = user;
+        }
+        Host.LoadScene("GameScene");
+        Host.RunFrames(1);
+    }
+
     protected static string TextOf(string name) => GameObject.Find(name).GetComponent<Text>().text;
 
     protected static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
+
+    protected static int Named(string name) => Host.Objects.Count(go => go.name == name);
 
     protected static void RunUntil(Func<bool> done, int limit)
     {

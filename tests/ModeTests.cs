@@ -7,21 +7,10 @@ using Xunit;
 // PLAN job 6: the modes that MissionManagerScript.gameMode selects.
 public class ModeTests : GameTest
 {
-    private static GameManagerScript Game => GameManagerScript.instance;
-    private static PlayerScript Ship => GameObject.Find("Player").GetComponent<PlayerScript>();
-
-    private static void Play(int mode, int stage = 1)
-    {
-        Scenes.mode = mode;
-        Scenes.stage = stage;
-        Scenes.Start("GameScene");
-        Host.RunFrames(1);
-    }
-
     [Fact]
     public void Mode2BringsAWingmanThatFollowsFiresAndCanBeShotDown()
     {
-        Play(2);
+        Play(mode: 2);
         Transform wingman = GameObject.FindGameObjectWithTag("Cooperation").transform;
         Host.SetAxis("Horizontal", 1);
         Host.RunFrames(30);
@@ -42,7 +31,7 @@ public class ModeTests : GameTest
     [Fact]
     public void Mode3SpawnsOnlyTheStagesOneEnemyType()
     {
-        Play(3, 6);
+        Play(6, 3);
         for (int i = 0; i < 5; i++)
         {
             Host.RunFrames(60);
@@ -55,7 +44,7 @@ public class ModeTests : GameTest
     [Fact]
     public void Mode4MakesEveryHitTenFold()
     {
-        Play(4);
+        Play(mode: 4);
         Ship.damageProcess(5, true);
         Assert.Equal(Game.armorFull - 50, Game.armor);
         Enemy1Script enemy = Object.Instantiate(Game.enemy1Script, new Vector3(250, 300, 0), Quaternion.identity);
@@ -66,7 +55,7 @@ public class ModeTests : GameTest
     [Fact]
     public void Mode5SpawnsEveryHalfSecond()
     {
-        Play(5);
+        Play(mode: 5);
         Host.RunFrames(119);
         Assert.Equal(5, Game.spawnNumber);
     }
@@ -74,7 +63,7 @@ public class ModeTests : GameTest
     [Fact]
     public void Mode9RanksTheScoreOfAnEndlessFightAndReturnsToTheRankScene()
     {
-        Play(9);
+        Play(mode: 9);
         Host.RunFrames(600);
         Assert.Equal("Score : " + Game.rankScore, TextOf("ScoreText"));
         Enemy1Script enemy = Object.Instantiate(Game.enemy1Script, new Vector3(250, 300, 0), Quaternion.identity);

@@ -8,8 +8,6 @@ using Xunit;
 // PLAN jobs 10, 11 and 12: the rank screen's preview, the saved user, the sounds.
 public class RankSaveSoundTests : GameTest
 {
-    private static int Named(string name) => Host.Objects.Count(go => go.name == name);
-
     [Fact]
     public void TheRankScreenFiresTheWeaponsOfItsUserAtTheirRates()
     {
@@ -67,7 +65,7 @@ public class RankSaveSoundTests : GameTest
         Assert.Contains("focus", Tap("FocusButton"));
         Assert.Contains("beam", Tap("BeamButton"));
         Assert.Contains("bomb", Tap("BombButton"));
-        BaseEnemyScript enemy = UnityEngine.Object.Instantiate(GameManagerScript.instance.enemy1Script, new Vector3(250, 300, 0), Quaternion.identity);
+        BaseEnemyScript enemy = UnityEngine.Object.Instantiate(Game.enemy1Script, new Vector3(250, 300, 0), Quaternion.identity);
         enemy.damageProcess(1, false);
         Assert.Equal(new[] { "hit" }, Host.TakeSounds());
         enemy.damageProcess(1000, false);

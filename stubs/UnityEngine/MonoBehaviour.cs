@@ -39,7 +39,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1;
-        public static float time => (float)Engine.time;
     }
 
     // The phone's portrait screen.

@@ -54,7 +54,7 @@ namespace UnityEngine
         public float startWidth;
         public float endWidth;
         public int numCapVertices;
-        public Vector3[] positions = new Vector3[0];
+        private Vector3[] positions = new Vector3[0];
 
         public int positionCount
         {
@@ -70,7 +70,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public float duration = 1;
+        internal float duration = 1;
 
         public MainModule main => new MainModule(this);
 
