@@ -157,7 +157,8 @@ public static class Scenes
         ui.dialog = Child<Image>(canvas, "Dialog").gameObject;
         ui.messageText = Child<Text>(ui.dialog, "MessageText");
         ui.characterText = Child<Text>(ui.dialog, "CharacterText");
-        ui.closeButton = Button(ui.dialog, "CloseButton", "", ui.closeButtonAction);
+        // GameUIScript sets the close button's text while the dialog is still hidden: the button stands beside the dialog, not in it
+        ui.closeButton = Button(canvas, "CloseButton", "", ui.closeButtonAction);
         ui.dialog.SetActive(false);
         Button(canvas, "PauseButton", "Pause", ui.pauseButtonAction);
         ui.pause = Child<Image>(canvas, "PauseMenu").gameObject;

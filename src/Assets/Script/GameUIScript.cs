@@ -173,7 +173,7 @@ public class GameUIScript : MonoBehaviour
         {
             isNetworkError = true;
             messageText.text = "Network Error";
-            closeButton.GetComponentInChildren<Text>(true).text = "Retry";
+            closeButton.GetComponentInChildren<Text>().text = "Retry";
             characterText.text = "\"Sorry, Try again\"";
             dialog.SetActive(true);
         }
@@ -190,7 +190,7 @@ public class GameUIScript : MonoBehaviour
                 + "\n\nStage clear : " + stageClear.clearReward 
                 + " Cash"
                 + "\nStage unlock : ItemBox x " + stageClear.unlockReward;
-            closeButton.GetComponentInChildren<Text>(true).text = "Return To Base";
+            closeButton.GetComponentInChildren<Text>().text = "Return To Base";
             characterText.text = "\"Congratulations, Captain\"";
             dialog.SetActive(true);
         }
@@ -198,7 +198,7 @@ public class GameUIScript : MonoBehaviour
         {
             isNetworkError = true;
             messageText.text = "Network Error";
-            closeButton.GetComponentInChildren<Text>(true).text = "Retry";
+            closeButton.GetComponentInChildren<Text>().text = "Retry";
             characterText.text = "\"Sorry, Try again\"";
             dialog.SetActive(true);
         }
@@ -208,7 +208,7 @@ public class GameUIScript : MonoBehaviour
     {
         isNetworkError = false;
         messageText.text = "Game Over";
-        closeButton.GetComponentInChildren<Text>(true).text = "Return To Base";
+        closeButton.GetComponentInChildren<Text>().text = "Return To Base";
         characterText.text = "\"Don't give up, Captain\"\n\n(If you have difficulty,\nUpgrade your weapon)";
         dialog.SetActive(true);
     }
@@ -236,7 +236,7 @@ public class GameUIScript : MonoBehaviour
         {
             isNetworkError = true;
             messageText.text = "Network Error";
-            closeButton.GetComponentInChildren<Text>(true).text = "Retry";
+            closeButton.GetComponentInChildren<Text>().text = "Retry";
             characterText.text = "\"Sorry, Try again\"";
             dialog.SetActive(true);
         }
@@ -250,7 +250,7 @@ public class GameUIScript : MonoBehaviour
         {
             isNetworkError = false;
             messageText.text = "Your Best Score : " + rank.best + "\n\nCurrent Rank : " + rank.rank;
-            closeButton.GetComponentInChildren<Text>(true).text = "Return To Base";
+            closeButton.GetComponentInChildren<Text>().text = "Return To Base";
             characterText.text = "\"Good job, Captain\"";
             dialog.SetActive(true);
         }
@@ -258,7 +258,7 @@ public class GameUIScript : MonoBehaviour
         {
             isNetworkError = true;
             messageText.text = "Network Error";
-            closeButton.GetComponentInChildren<Text>(true).text = "Retry";
+            closeButton.GetComponentInChildren<Text>().text = "Retry";
             characterText.text = "\"Sorry, Try again\"";
             dialog.SetActive(true);
         }
