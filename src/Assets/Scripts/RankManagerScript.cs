@@ -15,7 +15,7 @@ public class RankManagerScript : MonoBehaviour {
         }
 
         // 씬에서 지정하지 않은 경우 로그인한 플레이어
-        if (this.user == null) {
+        if (this.user == null || this.user.idx == 0) {
             this.user = MissionManagerScript.instance.user;
         }
     }
