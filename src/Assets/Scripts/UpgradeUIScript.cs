@@ -905,7 +905,7 @@ public class UpgradeUIScript : MonoBehaviour
         if (shot8Level > 0)
         {
             description8 += "Damage : " + generateShot1_2_7_8Damage(shot8Level) + " x " + generateShot4_8EA(shot8Level) + "\n";
-            description8 += "Shot Per Frame : " + "60";
+            description8 += "Shot Per Frame : " + "10";
         }
         else
         {
