@@ -118,6 +118,8 @@ public static class Program
         }
         var tags = Host.Objects.Where(go => go.tag != "Untagged").GroupBy(go => go.tag).OrderBy(g => g.Key);
         Console.WriteLine("tags: " + string.Join(", ", tags.Select(g => g.Key + " " + g.Count())));
+        var untagged = Host.Objects.Where(go => go.tag == "Untagged" && go.GetComponent<RectTransform>() == null).GroupBy(go => go.name).OrderBy(g => g.Key);
+        Console.WriteLine("untagged: " + string.Join(", ", untagged.Select(g => g.Key + " " + g.Count())));
         var sounds = Host.TakeSounds().GroupBy(s => s);
         Console.WriteLine("sounds: " + string.Join(", ", sounds.Select(g => g.Key + " x" + g.Count())));
     }
