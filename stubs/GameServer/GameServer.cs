@@ -24,10 +24,10 @@ public class GameServer : IDisposable
 
     public string Url { get; private set; }
 
-    public static GameServer Start(int port = 0, string usersFile = null)
+    public static GameServer Start(int port = 0)
     {
         GameServer server = new GameServer();
-        string path = usersFile ?? Path.Combine(AppContext.BaseDirectory, "users.json");
+        string path = Path.Combine(AppContext.BaseDirectory, "users.json");
         foreach (JsonNode node in JsonNode.Parse(File.ReadAllText(path)).AsArray())
         {
             JsonObject user = node.DeepClone().AsObject();
