@@ -2,6 +2,7 @@
 // MissionScene and then the scene asked for, and plays it with the commands typed one a line.
 //   dotnet run --project example -- [--stage N] [--mode M] [--booster] SCENE
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -103,7 +104,8 @@ public static class Program
     private static void Show()
     {
         Console.WriteLine("== " + Host.SceneName);
-        foreach (GameObject go in Host.Objects)
+        List<GameObject> objects = Host.Objects;
+        foreach (GameObject go in objects)
         {
             Text text = go.GetComponent<Text>();
             Slider slider = go.GetComponent<Slider>();
@@ -116,9 +118,9 @@ public static class Program
                 Console.WriteLine(go.name + ": " + slider.value.ToString("0.##", CultureInfo.InvariantCulture));
             }
         }
-        var tags = Host.Objects.Where(go => go.tag != "Untagged").GroupBy(go => go.tag).OrderBy(g => g.Key);
+        var tags = objects.Where(go => go.tag != "Untagged").GroupBy(go => go.tag).OrderBy(g => g.Key);
         Console.WriteLine("tags: " + string.Join(", ", tags.Select(g => g.Key + " " + g.Count())));
-        var untagged = Host.Objects.Where(go => go.tag == "Untagged" && go.GetComponent<RectTransform>() == null).GroupBy(go => go.name).OrderBy(g => g.Key);
+        var untagged = objects.Where(go => go.tag == "Untagged" && go.GetComponent<RectTransform>() == null).GroupBy(go => go.name).OrderBy(g => g.Key);
         Console.WriteLine("untagged: " + string.Join(", ", untagged.Select(g => g.Key + " " + g.Count())));
         var sounds = Host.TakeSounds().GroupBy(s => s);
         Console.WriteLine("sounds: " + string.Join(", ", sounds.Select(g => g.Key + " x" + g.Count())));
