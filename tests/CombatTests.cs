@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// PLAN jobs 3, 4 and 5: weapons by level, Focus, Beam, Bomb, enemies and bosses.
+// Weapons by level, Focus, Beam, Bomb, enemies and bosses.
 public class CombatTests : GameTest
 {
     private static T Spawn<T>(T prefab, float x, float y) where T : Object =>

@@ -4,7 +4,7 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 using Xunit;
 
-// PLAN job 6: the modes that MissionManagerScript.gameMode selects.
+// The modes that MissionManagerScript.gameMode selects.
 public class ModeTests : GameTest
 {
     [Fact]

@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// PLAN jobs 10, 11 and 12: the rank screen's preview, the saved user, the sounds.
+// The rank screen's preview, the saved user, the sounds.
 public class RankSaveSoundTests : GameTest
 {
     [Fact]

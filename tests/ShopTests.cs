@@ -3,7 +3,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-// PLAN job 9: the shop screen and purchases.
+// The shop screen and purchases.
 public class ShopTests : GameTest
 {
     private static void Open()

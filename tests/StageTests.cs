@@ -5,7 +5,7 @@ using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-// PLAN jobs 1, 2 and 7: a stage to its end, the ship's flight and death, the pause menu.
+// A stage to its end, the ship's flight and death, the pause menu.
 public class StageTests : GameTest
 {
     private static GameObject Dialog => Host.Objects.FirstOrDefault(go => go.name == "Dialog");
@@ -99,7 +99,7 @@ public class StageTests : GameTest
         Host.RunFrames(120);
         Assert.True(Host.Click("PauseButton"));
         string Snapshot() => GameManagerScript.instance.spawnNumber + " " + GameManagerScript.instance.armor + " " +
-            string.Join(" ", Host.Objects.Where(go => go.tag != "Untagged").Select(go => go.name + go.transform.position));
+            string.Join(" ", Host.Objects.Where(go => go.tag != "Untagged").Select(go => go.name + " " + go.transform.position.x + " " + go.transform.position.y));
         string paused = Snapshot();
         Host.TakeSounds();
 

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// PLAN job 8: the upgrade screen.
+// The upgrade screen.
 public class UpgradeTests : GameTest
 {
     private static bool DialogShown => Host.Objects.Any(go => go.name == "Dialog");
