@@ -100,7 +100,7 @@ public static class Program
         }
     }
 
-    // The scene's name, its active texts and sliders, the active objects of each tag, and the sounds since the last show.
+    // The scene's name, its active texts and sliders, the ship's position, the active objects of each tag, and the sounds since the last show.
     private static void Show()
     {
         Console.WriteLine("== " + Host.SceneName);
@@ -117,6 +117,11 @@ public static class Program
             {
                 Console.WriteLine(go.name + ": " + slider.value.ToString("0.##", CultureInfo.InvariantCulture));
             }
+        }
+        GameObject player = objects.FirstOrDefault(go => go.name == "Player");
+        if (player != null)
+        {
+            Console.WriteLine("Player: x " + player.transform.position.x.ToString("0.#", CultureInfo.InvariantCulture) + ", y " + player.transform.position.y.ToString("0.#", CultureInfo.InvariantCulture));
         }
         var tags = objects.Where(go => go.tag != "Untagged").GroupBy(go => go.tag).OrderBy(g => g.Key);
         Console.WriteLine("tags: " + string.Join(", ", tags.Select(g => g.Key + " " + g.Count())));
