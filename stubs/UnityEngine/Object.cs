@@ -23,8 +23,6 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public static implicit operator bool(Object o) => o != null;
-
         public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
 
         public override int GetHashCode() => id;
@@ -33,11 +31,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             (T)Engine.Clone(original, position, rotation);
-
-        public static Object Instantiate(Object original) => Engine.Clone(original, null, null);
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
-            Engine.Clone(original, position, rotation);
 
         public static void Destroy(Object obj) => Engine.Destroy(obj, 0);
 
@@ -120,17 +113,17 @@ namespace UnityEngine
             return default;
         }
 
-        // Depth first, self first; only on active objects unless includeInactive.
-        public T GetComponentInChildren<T>(bool includeInactive = false)
+        // Depth first, self first; only on active objects.
+        public T GetComponentInChildren<T>()
         {
-            if (!includeInactive && !activeInHierarchy)
+            if (!activeInHierarchy)
             {
                 return default;
             }
             T found = GetComponent<T>();
             for (int i = 0; found == null && i < transform.childCount; i++)
             {
-                found = transform.GetChild(i).gameObject.GetComponentInChildren<T>(includeInactive);
+                found = transform.GetChild(i).gameObject.GetComponentInChildren<T>();
             }
             return found;
         }
@@ -151,7 +144,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() => owner.GetComponent<T>();
 
-        public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
+        public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
     }
 
     public class Behaviour : Component

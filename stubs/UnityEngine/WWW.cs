@@ -24,7 +24,6 @@ namespace UnityEngine
 
         public string error { get; private set; }
         public string text { get; private set; } = "";
-        public bool isDone => request.IsCompleted;
 
         public WWW(string url, WWWForm form)
         {
