@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -52,6 +54,16 @@ public abstract class GameTest : IDisposable
         }
         Host.LoadScene("GameScene");
         Host.RunFrames(1);
+    }
+
+    // A server address on this machine where nothing listens.
+    protected static string ClosedUrl()
+    {
+        TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+        closed.Start();
+        int port = ((IPEndPoint)closed.LocalEndpoint).Port;
+        closed.Stop();
+        return "http://127.0.0.1:" + port;
     }
 
     protected static string TextOf(string name) => GameObject.Find(name).GetComponent<Text>().text;

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -53,5 +54,21 @@ public class ShopTests : GameTest
         Host.RunFrames(2);
         Assert.Equal("Current Item Box : 7", TextOf("ItemBoxText"));
         Assert.Equal("7", TextOf("RedDotText"));
+    }
+
+    [Fact]
+    public void APurchaseTheServerMissedIsSentAgainOnClose()
+    {
+        Open();
+        UnityPurchasing.SetPaying(true);
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", ClosedUrl());
+        Assert.True(Host.Click("BButton"));
+        Host.RunFrames(2);
+        Assert.StartsWith("Network Error", TextOf("MessageText"));
+
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+        Assert.True(Host.Click("CloseButton"));
+        Host.RunFrames(2);
+        Assert.Equal("Current Item Box : 7", TextOf("ItemBoxText"));
     }
 }

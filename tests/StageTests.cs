@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -38,11 +36,7 @@ public class StageTests : GameTest
     [Fact]
     public void ANetworkErrorOffersRetryWhichPostsAgain()
     {
-        TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
-        closed.Start();
-        int port = ((IPEndPoint)closed.LocalEndpoint).Port;
-        closed.Stop();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port);
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", ClosedUrl());
 
         PlayStageOne();
         Assert.Equal("Network Error", TextOf("MessageText"));

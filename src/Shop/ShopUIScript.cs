@@ -14,6 +14,8 @@ public class ShopUIScript : MonoBehaviour, InAppPurchase.Callback {
     public GameObject dialog;
     public Text messageText;
     public Button openButton;
+    // 전송 실패한 구입 성공 처리 요청 (주소, 내용)
+    private List<KeyValuePair<string, WWWForm>> failedPurchases = new List<KeyValuePair<string, WWWForm>>();
 
     private void Awake() {
         this.redDotButtonText = this.redDot.GetComponent<Button>().GetComponentInChildren<Text>();
@@ -50,6 +52,13 @@ public class ShopUIScript : MonoBehaviour, InAppPurchase.Callback {
 
     public void dialogCloseButtonAction() {
         this.dialog.SetActive(false);
+
+        // 전송 실패한 구입 성공 처리 재요청
+        KeyValuePair<string, WWWForm>[] purchases = this.failedPurchases.ToArray();
+        this.failedPurchases.Clear();
+        foreach (KeyValuePair<string, WWWForm> purchase in purchases) {
+            this.StartCoroutine(this.waitForPurchaseProcess(new WWW(purchase.Key, purchase.Value), purchase.Key, purchase.Value));
+        }
     }
 
     public void missionButtonAction() {
@@ -173,7 +182,7 @@ public class ShopUIScript : MonoBehaviour, InAppPurchase.Callback {
 
         WWW www = new WWW(url, form);
 
-        this.StartCoroutine(this.waitForPurchaseProcess(www));
+        this.StartCoroutine(this.waitForPurchaseProcess(www, url, form));
     }
 
     // 구입 성공시 호출 #2 - Android
@@ -189,10 +198,10 @@ public class ShopUIScript : MonoBehaviour, InAppPurchase.Callback {
 
         WWW www = new WWW(url, form);
 
-        this.StartCoroutine(this.waitForPurchaseProcess(www));
+        this.StartCoroutine(this.waitForPurchaseProcess(www, url, form));
     }
 
-    private IEnumerator waitForPurchaseProcess(WWW www) {
+    private IEnumerator waitForPurchaseProcess(WWW www, string url, WWWForm form) {
         yield return www;
 
         if (www.error == null) {
@@ -200,6 +209,13 @@ public class ShopUIScript : MonoBehaviour, InAppPurchase.Callback {
             this.jsonPurchaseProcess(www.text);
         } else {
             Debug.Log("waitForPurchaseProcess = " + www.error);
+
+            // 네트워크 오류시 안내 후 닫기 버튼으로 재요청
+            this.failedPurchases.Add(new KeyValuePair<string, WWWForm>(url, form));
+
+            this.messageText.text = "Network Error\n\nClose to send your purchase again";
+
+            this.dialog.SetActive(true);
         }
     }
 
