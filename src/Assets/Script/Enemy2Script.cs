@@ -51,11 +51,11 @@ public class Enemy2Script : BaseEnemyScript {
         }
 
 
-        Vector3 foward = new Vector3(0, 1, 0);  // 전방 벡터
-        foward.Normalize();
+        Vector3 forward = new Vector3(0, 1, 0);  // 전방 벡터
+        forward.Normalize();
 
         // 전방 벡터(방향) * 현재 속도(거리) * Time.deltaTime (프레임 당 시간차) 을 물체에 적용
-        this.transform.Translate(foward * currentSpeed * Time.deltaTime);
+        this.transform.Translate(forward * currentSpeed * Time.deltaTime);
         
         // 붉게 깜빡이는 연출
         float swingRed = Mathf.Abs(Mathf.Sin(Mathf.Deg2Rad * frame * 5));

@@ -62,11 +62,11 @@ public class Enemy4Script : BaseEnemyScript {
         }
 
 
-        Vector3 foward = new Vector3(0, 1, 0);  // 전방 벡터
-        foward.Normalize();
+        Vector3 forward = new Vector3(0, 1, 0);  // 전방 벡터
+        forward.Normalize();
 
         // 전방 벡터(방향) * 현재 속도(거리) * Time.deltaTime (프레임 당 시간차) 을 물체에 적용
-        this.transform.Translate(foward * currentSpeed * Time.deltaTime);
+        this.transform.Translate(forward * currentSpeed * Time.deltaTime);
 
         // 탄 발사 처리
         shotProcess();
@@ -102,9 +102,9 @@ public class Enemy4Script : BaseEnemyScript {
             // 미사일 생성
             EnemyShot1Script enemyShot1 = Instantiate(enemyShot1Script, transform.position, Quaternion.identity);
             // x, y 좌표 기준으로 각도 계산
-            float dgree = Util.degreeBetweenPosition(this.transform.position, playerTransform.position);
+            float degree = Util.degreeBetweenPosition(this.transform.position, playerTransform.position);
             // 미사일 각도 전환
-            enemyShot1.transform.rotation = Quaternion.Euler(0, 0, 360 - dgree);
+            enemyShot1.transform.rotation = Quaternion.Euler(0, 0, 360 - degree);
 
             enemyShot1.initSpeed = 300;
         }

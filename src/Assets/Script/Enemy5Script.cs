@@ -48,15 +48,15 @@ public class Enemy5Script : BaseEnemyScript {
         // 플레이어 방향으로 회전
         if (player != null) {
             Transform playerTransform = player.transform;
-            float dgree = Util.degreeBetweenPosition(this.transform.position, playerTransform.position);
-            this.transform.rotation = Quaternion.Euler(0, 0, 360 - dgree);
+            float degree = Util.degreeBetweenPosition(this.transform.position, playerTransform.position);
+            this.transform.rotation = Quaternion.Euler(0, 0, 360 - degree);
         }
         
-        Vector3 foward = new Vector3(0, 1, 0);  // 전방 벡터
-        foward.Normalize();
+        Vector3 forward = new Vector3(0, 1, 0);  // 전방 벡터
+        forward.Normalize();
 
         // 전방 벡터(방향) * 현재 속도(거리) * Time.deltaTime (프레임 당 시간차) 을 물체에 적용
-        this.transform.Translate(foward * currentSpeed * Time.deltaTime);
+        this.transform.Translate(forward * currentSpeed * Time.deltaTime);
     }
 
     void OnTriggerStay2D(Collider2D other) {

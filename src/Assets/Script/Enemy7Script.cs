@@ -48,11 +48,11 @@ public class Enemy7Script : BaseEnemyScript {
 
 
         // 프레임에 따라 좌우로 흔들리며 전진
-        Vector3 foward = new Vector3(Mathf.Sin(Mathf.Deg2Rad * this.frame * 5), 1, 0);  // 전방 벡터
-        foward.Normalize();  // 정규화
+        Vector3 forward = new Vector3(Mathf.Sin(Mathf.Deg2Rad * this.frame * 5), 1, 0);  // 전방 벡터
+        forward.Normalize();  // 정규화
 
         // 전방 벡터(방향) * 현재 속도(거리) * Time.deltaTime (프레임 당 시간차) 을 물체에 적용
-        this.transform.Translate(foward * currentSpeed * Time.deltaTime);
+        this.transform.Translate(forward * currentSpeed * Time.deltaTime);
 
         // 1초에 한 발씩 아래로 발사
         shotProcess();

@@ -89,8 +89,8 @@ public class CooperationScript : MonoBehaviour
         //충돌체가 적인 경우
         if (other.gameObject.tag == "Enemy")
         {
-            BaseEnemyScript baseEnemtScript = other.gameObject.GetComponent<BaseEnemyScript>();
-            baseEnemtScript.damageProcess(5.0f, true);
+            BaseEnemyScript baseEnemyScript = other.gameObject.GetComponent<BaseEnemyScript>();
+            baseEnemyScript.damageProcess(5.0f, true);
         }
         //충돌체가 보스인 경우
         else if (other.gameObject.tag == "Boss")

@@ -1024,15 +1024,15 @@ public class UpgradeUIScript : MonoBehaviour
         yield return www;
         if (www.error == null)
         {
-            jsonUpgradesonProcess(www.text);
+            jsonUpgradeProcess(www.text);
         }
         else
         {
-            Debug.Log("waitForUserProcess = " + www.error);
+            Debug.Log("waitForUpgradeProcess = " + www.error);
         }
     }
 
-    private void jsonUpgradesonProcess(string json)
+    private void jsonUpgradeProcess(string json)
     {
         ApiDefault jsonObject = JsonUtility.FromJson<ApiDefault>(json);
 
@@ -1042,7 +1042,7 @@ public class UpgradeUIScript : MonoBehaviour
         }
         else
         {
-            Debug.Log("jsonUpgradesonProcess = " + json);
+            Debug.Log("jsonUpgradeProcess = " + json);
         }
     }
 
