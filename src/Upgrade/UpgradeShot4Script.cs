@@ -54,40 +54,40 @@ public class UpgradeShot4Script : MonoBehaviour {
     }
 
     private void Update() {
-        float speedHorizontal = 0F;
+        float x = 0F;
 
         if (this.level < 3) {
-            speedHorizontal = this.origin.x;
+            x = this.origin.x;
             this.transform.rotation = Quaternion.Euler(0F, 0F, (this.frame * 45F));
         } else if ( this.level < 5) {
             switch (this.selectedType) {
                 case 0:
                     this.transform.rotation = Quaternion.Euler(0F, 0F, (this.frame * 30F));
-                    speedHorizontal = this.origin.x + 90F * Mathf.Sin(Mathf.Deg2Rad * (this.frame * 10F)) + this.speedSub;
+                    x = this.origin.x + 90F * Mathf.Sin(Mathf.Deg2Rad * (this.frame * 10F)) + this.speedSub;
                     break;
                 case 1:
                     this.transform.rotation = Quaternion.Euler(0F, 0F, (this.frame * 30F));
-                    speedHorizontal = this.origin.x + -90F * Mathf.Sin(Mathf.Deg2Rad * (this.frame * 10F)) + this.speedSub;
+                    x = this.origin.x + -90F * Mathf.Sin(Mathf.Deg2Rad * (this.frame * 10F)) + this.speedSub;
                     break;
             }
         } else {
             switch (this.selectedType) {
                 case 0:
-                    speedHorizontal = this.origin.x;
+                    x = this.origin.x;
                     this.transform.rotation = Quaternion.Euler(0F, 0F, (this.frame * 30F));
                     break;
                 case 1:
                     this.transform.rotation = Quaternion.Euler(0F, 0F, (this.frame * 30F));
-                    speedHorizontal = this.origin.x + 90F * Mathf.Sin(Mathf.Deg2Rad * (this.frame * 10F)) + this.speedSub;
+                    x = this.origin.x + 90F * Mathf.Sin(Mathf.Deg2Rad * (this.frame * 10F)) + this.speedSub;
                     break;
                 case 2:
                     this.transform.rotation = Quaternion.Euler(0F, 0F, (this.frame * 30F));
-                    speedHorizontal = this.origin.x + -90F * Mathf.Sin(Mathf.Deg2Rad * (this.frame * 10F)) + this.speedSub;
+                    x = this.origin.x + -90F * Mathf.Sin(Mathf.Deg2Rad * (this.frame * 10F)) + this.speedSub;
                     break;
             }
         }
 
-        Vector3 position = new Vector3(speedHorizontal, this.transform.position.y + this.speed * Time.deltaTime, 0F);
+        Vector3 position = new Vector3(x, this.transform.position.y + this.speed * Time.deltaTime, 0F);
         this.transform.position = position;
 
         this.frame++;

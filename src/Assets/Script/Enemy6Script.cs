@@ -67,8 +67,8 @@ public class Enemy6Script : BaseEnemyScript {
             playerScript.damageProcess(5f, true);
         }
         if (other.gameObject.tag == "Cooperation") {
-            CooperationScript playerScript = other.gameObject.GetComponent<CooperationScript>();
-            playerScript.damageProcess(5f, true);
+            CooperationScript cooperationScript = other.gameObject.GetComponent<CooperationScript>();
+            cooperationScript.damageProcess(5f, true);
         }
         if (other.gameObject.tag == "Shield") {
             Shot4Script shot4Script = other.gameObject.GetComponent<Shot4Script>();

@@ -148,10 +148,10 @@ public class GameManagerScript : MonoBehaviour
             && spawnNumber >= MAX_SPAWN_NUMBER
             && isBossSpawn)
         {
-            GameObject[] objs1 = GameObject.FindGameObjectsWithTag("Enemy");
-            GameObject[] objs2 = GameObject.FindGameObjectsWithTag("Boss");
+            GameObject[] enemyList = GameObject.FindGameObjectsWithTag("Enemy");
+            GameObject[] bossList = GameObject.FindGameObjectsWithTag("Boss");
 
-            if(objs1.Length == 0 && objs2.Length == 0)
+            if(enemyList.Length == 0 && bossList.Length == 0)
             {
                 isStageClear = true;
             }

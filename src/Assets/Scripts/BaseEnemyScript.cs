@@ -65,9 +65,9 @@ public class BaseEnemyScript : MonoBehaviour
     {
         int level = MissionManagerScript.instance.user.shot10Level;
 
-        float increaseRate = (55 - level * 5) * 0.01f;
+        float slowRate = (55 - level * 5) * 0.01f;
 
-        return increaseRate;
+        return slowRate;
     }
     #endregion
 }

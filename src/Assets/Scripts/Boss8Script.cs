@@ -102,8 +102,8 @@ public class Boss8Script : BaseBossScript
 
         if (GameManagerScript.instance.boss < GameManagerScript.instance.bossFull / 2)
         {
-            float alpha1 = Mathf.Abs(Mathf.Sin(Mathf.Deg2Rad * frame * 5));
-            spriteRenderer.color = new Color(1.0f, alpha1, alpha1, 1.0f);
+            float colorParam = Mathf.Abs(Mathf.Sin(Mathf.Deg2Rad * frame * 5));
+            spriteRenderer.color = new Color(1.0f, colorParam, colorParam, 1.0f);
             isFever = true;
         }
 

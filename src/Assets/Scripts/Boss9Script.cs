@@ -90,8 +90,8 @@ public class Boss9Script : BaseBossScript
 
         if (GameManagerScript.instance.boss < GameManagerScript.instance.bossFull / 2)
         {
-            float alpha1 = Mathf.Abs(Mathf.Sin(Mathf.Deg2Rad * frame * 5));
-            spriteRenderer.color = new Color(1.0f, alpha1, alpha1, spriteRenderer.color.a);
+            float colorParam = Mathf.Abs(Mathf.Sin(Mathf.Deg2Rad * frame * 5));
+            spriteRenderer.color = new Color(1.0f, colorParam, colorParam, spriteRenderer.color.a);
             isFever = true;
         }
 

@@ -174,11 +174,11 @@ public class PlayerScript : MonoBehaviour {
 			GameObject[] enemyList = GameObject.FindGameObjectsWithTag ("Enemy");
 			GameObject[] bossList = GameObject.FindGameObjectsWithTag ("Boss");
 			if (enemyList.Length > 0) {
-				BaseEnemyScript target1 = enemyList[0].GetComponent <BaseEnemyScript> ();
-				degree = Util.degreeBetweenPosition (transform.position, target1.transform.position);
+				BaseEnemyScript enemy = enemyList[0].GetComponent <BaseEnemyScript> ();
+				degree = Util.degreeBetweenPosition (transform.position, enemy.transform.position);
 			} else if (bossList.Length > 0) {
-				BaseBossScript target2 = bossList[0].GetComponent <BaseBossScript> ();
-				degree = Util.degreeBetweenPosition (transform.position, target2.transform.position);
+				BaseBossScript boss = bossList[0].GetComponent <BaseBossScript> ();
+				degree = Util.degreeBetweenPosition (transform.position, boss.transform.position);
 			}
 			Shot2Script shot = Instantiate (shot2Script, transform.position, Quaternion.identity);
 			shot.transform.rotation = Quaternion.Euler (0.0f, 0.0f, (360.0f - degree));

@@ -87,8 +87,8 @@ public class BaseBossScript : MonoBehaviour
 
             for (int i = 0; i < objs.Length; i++)
             {
-                BaseEnemyScript foe = objs[i].GetComponent<BaseEnemyScript>();
-                foe.damageProcess(damage, true);
+                BaseEnemyScript enemy = objs[i].GetComponent<BaseEnemyScript>();
+                enemy.damageProcess(damage, true);
             }
         }
 

@@ -98,8 +98,8 @@ public class Boss1Script : BaseBossScript
 
         if (GameManagerScript.instance.boss < GameManagerScript.instance.bossFull / 2)
         {
-            var abs = Mathf.Abs(Mathf.Sin(Mathf.PI / 180 * this.frame * 5));
-            this.spriteRenderer.color = new Color(1, abs, abs, 1);
+            var colorParam = Mathf.Abs(Mathf.Sin(Mathf.PI / 180 * this.frame * 5));
+            this.spriteRenderer.color = new Color(1, colorParam, colorParam, 1);
             isFever = true;
         }
 
@@ -144,8 +144,8 @@ public class Boss1Script : BaseBossScript
             {
                 EnemyShot1Script enemyShot1 = Instantiate(this.enemyShot1Script, transform.position, Quaternion.identity);
 
-                var rank = this.frame / shotFullInterval;
-                enemyShot1.transform.rotation = Quaternion.Euler(0, 0, 360 + 15 * i + rank * 10);
+                var rotateCount = this.frame / shotFullInterval;
+                enemyShot1.transform.rotation = Quaternion.Euler(0, 0, 360 + 15 * i + rotateCount * 10);
                 enemyShot1.initSpeed = 150;
             }
         }

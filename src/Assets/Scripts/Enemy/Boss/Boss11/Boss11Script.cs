@@ -99,8 +99,8 @@ public class Boss11Script : BaseBossScript
 
         if (GameManagerScript.instance.boss < GameManagerScript.instance.bossFull / 2)
         {
-            var abs = Mathf.Abs(Mathf.Sin(Mathf.PI / 180 * this.frame * 5));
-            this.spriteRenderer.color = new Color(1, abs, abs, 1);
+            var colorParam = Mathf.Abs(Mathf.Sin(Mathf.PI / 180 * this.frame * 5));
+            this.spriteRenderer.color = new Color(1, colorParam, colorParam, 1);
             isFever = true;
         }
 
