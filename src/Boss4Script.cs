@@ -48,7 +48,7 @@ public class Boss4Script : BaseBossScript {
 
 		//Fever Mode
 		if(GameManagerScript.instance.boss < GameManagerScript.instance.bossFull / 2.0f) {
-			float colorParam = Mathf.Abs(Mathf.Sin(Mathf.Deg2Rad * (float)frame * 5.0f));
+			float colorParam = Mathf.Abs(Mathf.Sin(Mathf.Deg2Rad * frame * 5.0f));
 			spriteRenderer.color = new Color(1, colorParam, colorParam, 1.0f);
 			
 			this.isFever = true;
@@ -85,11 +85,11 @@ public class Boss4Script : BaseBossScript {
             int n = Random.Range(0, 5);
             if (n == 0)
             {
-                BaseEnemyScript enemy = (Enemy2Script)Instantiate(enemy2Script, transform.position, Quaternion.identity);
-                enemy.transform.rotation = Quaternion.Euler(0, 0, (float)Random.Range(0, 360));
+                BaseEnemyScript enemy = Instantiate(enemy2Script, transform.position, Quaternion.identity);
+                enemy.transform.rotation = Quaternion.Euler(0, 0, Random.Range(0, 360));
             } else {
-                BaseEnemyScript enemy = (Enemy1Script)Instantiate(enemy1Script, transform.position, Quaternion.identity);
-                enemy.transform.rotation = Quaternion.Euler(0, 0, (float)Random.Range(0, 360));
+                BaseEnemyScript enemy = Instantiate(enemy1Script, transform.position, Quaternion.identity);
+                enemy.transform.rotation = Quaternion.Euler(0, 0, Random.Range(0, 360));
             }
 		}
 	}
@@ -102,14 +102,14 @@ public class Boss4Script : BaseBossScript {
 
 		if(this.isFever == true) {
 			for(int i=0; i<6; i++) {
-				EnemyShot1Script enemyShot1 = (EnemyShot1Script)Instantiate(enemyShot1Script, transform.position, Quaternion.identity);
-				enemyShot1.transform.rotation = Quaternion.Euler(0, 0, (float)Random.Range(0, 360));
+				EnemyShot1Script enemyShot1 = Instantiate(enemyShot1Script, transform.position, Quaternion.identity);
+				enemyShot1.transform.rotation = Quaternion.Euler(0, 0, Random.Range(0, 360));
 				enemyShot1.initSpeed = 150;
 			}
 		} else {
 			for(int i=0; i<3; i++) {
-				EnemyShot1Script enemyShot1 = (EnemyShot1Script)Instantiate(enemyShot1Script, transform.position, Quaternion.identity);
-				enemyShot1.transform.rotation = Quaternion.Euler(0, 0, (float)Random.Range(0, 360));
+				EnemyShot1Script enemyShot1 = Instantiate(enemyShot1Script, transform.position, Quaternion.identity);
+				enemyShot1.transform.rotation = Quaternion.Euler(0, 0, Random.Range(0, 360));
 				enemyShot1.initSpeed = 150;
 			}
 		}

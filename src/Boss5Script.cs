@@ -69,7 +69,7 @@ public class Boss5Script : BaseBossScript {
 		
 		//Fever Mode
 		if(GameManagerScript.instance.boss < GameManagerScript.instance.bossFull / 2.0f) {
-			float colorParam = Mathf.Abs(Mathf.Sin(Mathf.Deg2Rad * (float)frame * 5.0f));
+			float colorParam = Mathf.Abs(Mathf.Sin(Mathf.Deg2Rad * frame * 5.0f));
 			spriteRenderer.color = new Color(1, colorParam, colorParam, 1.0f);
 			
 			this.isFever = true;
@@ -106,7 +106,7 @@ public class Boss5Script : BaseBossScript {
 		if(frame % fireRate == 0) {
 			for(int i=0; i<3; i++) {
 				Vector3 createPosition = new Vector3(transform.position.x, transform.position.y - 100, transform.position.z);
-				EnemyShot1Script enemyShot1 = (EnemyShot1Script)Instantiate(enemyShot1Script, createPosition, Quaternion.identity);
+				EnemyShot1Script enemyShot1 = Instantiate(enemyShot1Script, createPosition, Quaternion.identity);
 				enemyShot1.transform.rotation = Quaternion.Euler(0, 0, 360 + 120 * i + rotateCount * 60);
 				enemyShot1.initSpeed = 300;
 			}
@@ -126,7 +126,7 @@ public class Boss5Script : BaseBossScript {
 		if(frame % fireRate == 0) {
 			for(int i=0; i<3; i++) {
 				Vector3 createPosition = new Vector3(transform.position.x - 100, transform.position.y, transform.position.z);
-				EnemyShot1Script enemyShot1 = (EnemyShot1Script)Instantiate(enemyShot1Script, createPosition, Quaternion.identity);
+				EnemyShot1Script enemyShot1 = Instantiate(enemyShot1Script, createPosition, Quaternion.identity);
 				enemyShot1.transform.rotation = Quaternion.Euler(0, 0, 360 + 120 * i + rotateCount * 60);
 				enemyShot1.initSpeed = 300;
 			}
@@ -146,7 +146,7 @@ public class Boss5Script : BaseBossScript {
 		if(frame % fireRate == 0) {
 			for(int i=0; i<3; i++) {
 				Vector3 createPosition = new Vector3(transform.position.x + 100, transform.position.y, transform.position.z);
-				EnemyShot1Script enemyShot1 = (EnemyShot1Script)Instantiate(enemyShot1Script, createPosition, Quaternion.identity);
+				EnemyShot1Script enemyShot1 = Instantiate(enemyShot1Script, createPosition, Quaternion.identity);
 				enemyShot1.transform.rotation = Quaternion.Euler(0, 0, 360 + 120 * i + rotateCount * 60);
 				enemyShot1.initSpeed = 300;
 			}

@@ -65,7 +65,7 @@ public class Boss6Script : BaseBossScript {
 		
 		//Fever Mode
 		if(GameManagerScript.instance.boss < GameManagerScript.instance.bossFull / 2.0f) {
-			float colorParam = Mathf.Abs(Mathf.Sin(Mathf.Deg2Rad * (float)frame * 5.0f));
+			float colorParam = Mathf.Abs(Mathf.Sin(Mathf.Deg2Rad * frame * 5.0f));
 			spriteRenderer.color = new Color(1, colorParam, colorParam, 1.0f);
 			
 			this.isFever = true;
@@ -101,7 +101,7 @@ public class Boss6Script : BaseBossScript {
 		int rotateCount = frame / fireRate;
 		if(frame % fireRate == 0) {
 			for(int i=0; i<24; i++) {
-				EnemyShot1Script enemyShot1 = (EnemyShot1Script)Instantiate(enemyShot1Script, transform.position, Quaternion.identity);
+				EnemyShot1Script enemyShot1 = Instantiate(enemyShot1Script, transform.position, Quaternion.identity);
 				enemyShot1.transform.rotation = Quaternion.Euler(0, 0, 360 + 15 * i + rotateCount * 10);
 				enemyShot1.initSpeed = 150;
 			}
@@ -120,7 +120,7 @@ public class Boss6Script : BaseBossScript {
 		int rotateCount = frame / fireRate;
 		if(frame % fireRate == 0) {
 			for(int i=0; i<24; i++) {
-				EnemyShot1Script enemyShot1 = (EnemyShot1Script)Instantiate(enemyShot1Script, transform.position, Quaternion.identity);
+				EnemyShot1Script enemyShot1 = Instantiate(enemyShot1Script, transform.position, Quaternion.identity);
 				enemyShot1.transform.rotation = Quaternion.Euler(0, 0, 360 + 15 * i + rotateCount * 10);
 				enemyShot1.initSpeed = 75;
 			}

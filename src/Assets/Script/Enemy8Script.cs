@@ -82,7 +82,7 @@ public class Enemy8Script : BaseEnemyScript {
     }
 
     // 2초마다 플레이어 방향으로 3발 연속 발사
-    private System.Collections.IEnumerator shotProcess()
+    private IEnumerator shotProcess()
     {
         int fireRate = 120;
         // 탄 속도마다 미사일 발사

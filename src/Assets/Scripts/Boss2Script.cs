@@ -69,7 +69,7 @@ public class Boss2Script : BaseBossScript {
 
 		//Fever Mode
 		if(GameManagerScript.instance.boss < GameManagerScript.instance.bossFull / 2.0f) {
-			float colorParam = Mathf.Abs(Mathf.Sin(Mathf.Deg2Rad * (float)frame * 5.0f));
+			float colorParam = Mathf.Abs(Mathf.Sin(Mathf.Deg2Rad * frame * 5.0f));
 			spriteRenderer.color = new Color(1, colorParam, colorParam, 1.0f);
 
 			this.isFever = true;
@@ -107,7 +107,7 @@ public class Boss2Script : BaseBossScript {
 				if(this.player != null) {
 					Vector3 createPosition = new Vector3(transform.position.x + 100, transform.position.y, transform.position.z);
 					Transform targetTransform = this.player.transform;
-					EnemyShot1Script enemyShot1 = (EnemyShot1Script)Instantiate(enemyShot1Script, createPosition, Quaternion.identity);
+					EnemyShot1Script enemyShot1 = Instantiate(enemyShot1Script, createPosition, Quaternion.identity);
 					float degree = Util.degreeBetweenPosition(transform.position, targetTransform.position);
 					enemyShot1.transform.rotation = Quaternion.Euler(0, 0, 360 - degree);
 					enemyShot1.initSpeed = 300;
@@ -131,7 +131,7 @@ public class Boss2Script : BaseBossScript {
 				if(this.player != null) {
 					Vector3 createPosition = new Vector3(transform.position.x - 100, transform.position.y, transform.position.z);
 					Transform targetTransform = this.player.transform;
-					EnemyShot1Script enemyShot1 = (EnemyShot1Script)Instantiate(enemyShot1Script, createPosition, Quaternion.identity);
+					EnemyShot1Script enemyShot1 = Instantiate(enemyShot1Script, createPosition, Quaternion.identity);
 					float degree = Util.degreeBetweenPosition(transform.position, targetTransform.position);
 					enemyShot1.transform.rotation = Quaternion.Euler(0, 0, 360 - degree);
 					enemyShot1.initSpeed = 300;
@@ -154,7 +154,7 @@ public class Boss2Script : BaseBossScript {
 			for(int i=0; i<3; i++) {
 				if(this.player != null) {
 					Transform targetTransform = this.player.transform;
-					EnemyShot1Script enemyShot1 = (EnemyShot1Script)Instantiate(enemyShot1Script, transform.position, Quaternion.identity);
+					EnemyShot1Script enemyShot1 = Instantiate(enemyShot1Script, transform.position, Quaternion.identity);
 					float degree = Util.degreeBetweenPosition(transform.position, targetTransform.position);
 					enemyShot1.transform.rotation = Quaternion.Euler(0, 0, 360 - degree);
 					enemyShot1.initSpeed = 600;

@@ -48,7 +48,7 @@ public class Boss3Script : BaseBossScript {
 
 		//Fever Mode
 		if(GameManagerScript.instance.boss < GameManagerScript.instance.bossFull / 2.0f) {
-			float colorParam = Mathf.Abs(Mathf.Sin(Mathf.Deg2Rad * (float)frame * 5.0f));
+			float colorParam = Mathf.Abs(Mathf.Sin(Mathf.Deg2Rad * frame * 5.0f));
 			spriteRenderer.color = new Color(1, colorParam, colorParam, 1.0f);
 			
 			this.isFever = true;
@@ -107,7 +107,7 @@ public class Boss3Script : BaseBossScript {
 			for(int i=0; i<5; i++) {
 				if(this.player != null) {
 					Transform targetTransform = this.player.transform;
-					EnemyShot1Script enemyShot1 = (EnemyShot1Script)Instantiate(enemyShot1Script, transform.position, Quaternion.identity);
+					EnemyShot1Script enemyShot1 = Instantiate(enemyShot1Script, transform.position, Quaternion.identity);
 					float degree = Util.degreeBetweenPosition(transform.position, targetTransform.position);
 					enemyShot1.transform.rotation = Quaternion.Euler(0, 0, 360 - degree - 20 + 10 * i);
 					enemyShot1.initSpeed = 450;

@@ -985,7 +985,7 @@ public class UpgradeUIScript : MonoBehaviour
 
             upgradeListItemScript.title.text = upgradeListItemData.title;
             upgradeListItemScript.description.text = upgradeListItemData.description;
-            upgradeListItemScript.level.value = (float)upgradeListItemData.level / (float)MAX_LEVEL;
+            upgradeListItemScript.level.value = (float)upgradeListItemData.level / MAX_LEVEL;
             upgradeListItemScript.root.onClick = upgradeListItemData.buttonClickedEvent;
             upgradeListItemObj.transform.SetParent(content, false);
         }

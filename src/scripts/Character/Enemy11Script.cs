@@ -73,7 +73,7 @@ public class Enemy11Script : BaseEnemyScript
             return;
         }
 
-        EnemyShot1Script shotScript = Instantiate (enemyShot1Script, transform.position, Quaternion.identity) as EnemyShot1Script;
+        EnemyShot1Script shotScript = Instantiate (enemyShot1Script, transform.position, Quaternion.identity);
         shotScript.transform.rotation = transform.rotation;
         shotScript.initSpeed = 75f;
     }

@@ -63,13 +63,13 @@ public class Enemy12Script : BaseEnemyScript
 
     private void shotProcess(){
         int shotCycle = 30;
-        int cycleCounter = ((int)(frame / shotCycle));
+        int cycleCounter = frame / shotCycle;
         if (frame % shotCycle != 0) {
             return;
         }
 
         for (int i = 0; i < 3; i++) {
-            EnemyShot1Script shotScript = Instantiate (enemyShot1Script, transform.position, Quaternion.identity) as EnemyShot1Script;
+            EnemyShot1Script shotScript = Instantiate (enemyShot1Script, transform.position, Quaternion.identity);
             shotScript.transform.rotation = Quaternion.Euler (0f, 0f, 360f + 120 * i + cycleCounter * 60);
             shotScript.initSpeed = 300f;
         }

@@ -97,7 +97,7 @@ public class Enemy13Script : BaseEnemyScript
 
     private void shotProcess(){
         for (int i = 0; i < 12; i++) {
-            EnemyShot1Script shotScript = Instantiate (enemyShot1Script, transform.position, Quaternion.identity) as EnemyShot1Script;
+            EnemyShot1Script shotScript = Instantiate (enemyShot1Script, transform.position, Quaternion.identity);
             shotScript.transform.rotation = Quaternion.Euler (0f, 0f, 360f + 30 * i);
             shotScript.initSpeed = 150f;
         }
