@@ -49,11 +49,9 @@ public class UpgradeShot3Script : MonoBehaviour {
 
     private void Update() {
         if (this.frame < 15) {
-            Vector3 positionC = new Vector3(this.transform.position.x + this.speedSub, this.transform.position.y, 0F);
-            this.transform.position = positionC;
+            this.transform.position = new Vector3(this.transform.position.x + this.speedSub, this.transform.position.y, 0F);
         } else {
-            Vector3 position = new Vector3(this.transform.position.x, this.transform.position.y + this.speed * Time.deltaTime, 0F);
-            this.transform.position = position;
+            this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y + this.speed * Time.deltaTime, 0F);
         }
 
         if (this.frame > 45) {

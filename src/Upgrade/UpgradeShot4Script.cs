@@ -87,8 +87,7 @@ public class UpgradeShot4Script : MonoBehaviour {
             }
         }
 
-        Vector3 position = new Vector3(x, this.transform.position.y + this.speed * Time.deltaTime, 0F);
-        this.transform.position = position;
+        this.transform.position = new Vector3(x, this.transform.position.y + this.speed * Time.deltaTime, 0F);
 
         this.frame++;
     }

@@ -15,15 +15,10 @@ public class Util : MonoBehaviour
     }
 
     public static float degreeBetweenPosition( Vector3 positionA, Vector3 positionB ){
-        float degree = 0f;
-
         float dx = positionB.x-positionA.x;
         float dy = positionB.y-positionA.y;
 
-        var rad = Mathf.Atan2(dx, dy);
-        degree = Mathf.Rad2Deg * rad;
-
-        return degree;
+        return Mathf.Rad2Deg * Mathf.Atan2(dx, dy);
     }
 
     public static void save()

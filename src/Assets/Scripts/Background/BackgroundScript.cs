@@ -43,9 +43,8 @@ public class BackgroundScript : MonoBehaviour
         {
             this.backgroundFocus.SetActive(false);
         }
-        var delta = Time.deltaTime;
         Vector2 offset = this.material.mainTextureOffset;
-        offset.Set(0f, offset.y + BackgroundScript.speed * delta);
+        offset.Set(0f, offset.y + BackgroundScript.speed * Time.deltaTime);
         this.material.mainTextureOffset = offset;
     }
 }

@@ -6,8 +6,7 @@ public class BeamButtonAction : MonoBehaviour, IPointerUpHandler, IPointerDownHa
     //押した時
     public void OnPointerDown(PointerEventData ped)
     {
-        var energy = GameManagerScript.instance.energy;
-        if (energy > 0)
+        if (GameManagerScript.instance.energy > 0)
         {
             GameManagerScript.instance.beamFrame = 0;
             GameManagerScript.instance.isBeamButtonClicked = true;

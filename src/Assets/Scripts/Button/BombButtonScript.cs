@@ -6,8 +6,7 @@ public class BombButtonScript : MonoBehaviour, IPointerUpHandler, IPointerDownHa
     //押した時
     public void OnPointerDown(PointerEventData ped)
     {
-        var energy = GameManagerScript.instance.energy;
-        if (energy >= 50)
+        if (GameManagerScript.instance.energy >= 50)
         {
             GameManagerScript.instance.energy -= 50;
             GameManagerScript.instance.isBombButtonClicked = true;

@@ -56,11 +56,9 @@ public class Shot3Script : MonoBehaviour {
 		}
 		
 		if (this.frame < 15) {
-			Vector3 v = new Vector3 (transform.position.x + this.speedSub, transform.position.y, 0.0f);
-			transform.position = v;
+			transform.position = new Vector3 (transform.position.x + this.speedSub, transform.position.y, 0.0f);
 		} else {
-			Vector3 v = new Vector3 (transform.position.x, transform.position.y + (this.speed * Time.deltaTime), 0.0f);
-			transform.position = v;
+			transform.position = new Vector3 (transform.position.x, transform.position.y + (this.speed * Time.deltaTime), 0.0f);
 		}
 		
 		this.frame++;
