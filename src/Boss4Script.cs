@@ -133,7 +133,7 @@ public class Boss4Script : BaseBossScript {
 			GameManagerScript.instance.boss = 0.0f;
 			InvokeRepeating("multiExplosion", 0.0f, 0.1f);
 			boxCollider2D.enabled = false;
-			spriteRenderer.color = new Color(1.0f, 1.0f, 1.0f, 0.65882352941176470588235294117647f);
+			spriteRenderer.color = new Color(1.0f, 1.0f, 1.0f, 168 / 255.0f);
 		} else {
 			if(isSilence == false) {
 				Vector3 createPosition = new Vector3(transform.position.x + Random.Range(-100.0f, 100.0f), transform.position.y + Random.Range(-100.0f, 100.0f), 0);

@@ -98,7 +98,7 @@ public class Boss10Script : BaseBossScript
 
         if (GameManagerScript.instance.boss < GameManagerScript.instance.bossFull / 2)
         {
-            var colorParam = Mathf.Abs(Mathf.Sin(Mathf.PI / 180 * this.frame * 5));
+            var colorParam = Mathf.Abs(Mathf.Sin(Mathf.Deg2Rad * this.frame * 5));
             this.spriteRenderer.color = new Color(1, colorParam, colorParam, 1);
             isFever = true;
         }
