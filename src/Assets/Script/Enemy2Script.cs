@@ -96,7 +96,6 @@ public class Enemy2Script : BaseEnemyScript {
             SoundManagerScript.instance.playExplosion();
             // 폭발 이펙트 생성
             Instantiate(explosionFX, this.transform.position, Quaternion.identity);
-            // 라운드 점수 + 1
             GameManagerScript.instance.rankScore++;  // 라운드 점수 + 1
             // 사망 시 12방향 탄 발사
             shotProcess();

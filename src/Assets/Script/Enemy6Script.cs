@@ -116,7 +116,6 @@ public class Enemy6Script : BaseEnemyScript {
             
             // 폭발 이펙트 생성
             Instantiate(explosionFX, this.transform.position, Quaternion.identity);
-            // 라운드 점수 + 1
             GameManagerScript.instance.rankScore++;  // 라운드 점수 + 1
 
             Destroy(gameObject);
