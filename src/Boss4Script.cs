@@ -120,6 +120,10 @@ public class Boss4Script : BaseBossScript {
 	//Original impliment
 	public override void damageProcess(float damage, bool isSilence) {
 		
+		if(GameManagerScript.instance.boss <= 0) {
+			return;
+		}
+
 		//Higeki mode
 		if(MissionManagerScript.instance.gameMode == 4) {
 			damage *= 10;

@@ -181,10 +181,34 @@ public class CombatTests : GameTest
         Spawn(Game.enemy3Script.enemyShot1Script, -250, 300);
         Host.TakeSounds();
         boss.damageProcess(Game.boss, true);
+        boss.damageProcess(1, true);
+        Host.RunFrames(90);
+        Assert.InRange(boss.multiExplosionNumber, 10, 11);
         RunUntil(() => Count("Boss") == 0, 600);
         Assert.Equal(0, Count("Enemy") + Count("EnemyShot"));
         Assert.Equal(25, boss.multiExplosionNumber);
         Assert.Contains("bomb", Host.TakeSounds());
+    }
+
+    // Hits that land after the killing one, before the enemy is gone at the frame's end, kill it no more.
+    [Fact]
+    public void AnEnemyHitAgainInTheFrameItDiesIsCountedAndBurstsOnce()
+    {
+        Play(user: new User());
+        BaseEnemyScript[] enemies = { Spawn(Game.enemy1Script, -300, 300), Spawn(Game.enemy2Script, -100, 300), Spawn(Game.enemy6Script, 100, 300), Spawn(Game.enemy13Script, 300, 300) };
+        Host.RunFrames(1);
+        int rankScore = Game.rankScore;
+        int shots = Count("EnemyShot");
+        Host.TakeSounds();
+        foreach (BaseEnemyScript enemy in enemies)
+        {
+            enemy.damageProcess(enemy.armor, true);
+            enemy.damageProcess(1, true);
+        }
+        Host.RunFrames(1);
+        Assert.Equal(rankScore + 4, Game.rankScore);
+        Assert.Equal(4, Host.TakeSounds().Count(s => s == "explosion"));
+        Assert.Equal(shots + 12 + 3 + 12, Count("EnemyShot"));
     }
 
     [Fact]

@@ -82,6 +82,11 @@ public class Enemy2Script : BaseEnemyScript {
     // 타격 데미지 처리
     public override void damageProcess (float damage, bool isSilence) {
 
+        // 이미 죽은 경우
+        if (armor <= 0) {
+            return;
+        }
+
         // 지옥모드일 경우 데미지 10배
         if (MissionManagerScript.instance.gameMode == 4) {
             damage *= 10;

@@ -24,6 +24,12 @@ public class BaseEnemyScript : MonoBehaviour
     #region 데미지 처리;
     public virtual void damageProcess(float damage, bool isSilence)
     {
+        //이미 파괴되었을때
+        if (armor <= 0.0f)
+        {
+            return;
+        }
+
         //라이프 모드에서는 데미지가 크게 설정됨
         if (MissionManagerScript.instance.gameMode == 4)
         {

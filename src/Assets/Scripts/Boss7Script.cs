@@ -171,6 +171,12 @@ public class Boss7Script : BaseBossScript
 
     public override void damageProcess(float damage, bool isSilence)
     {
+        //이미 파괴되었을때
+        if (GameManagerScript.instance.boss <= 0.0f)
+        {
+            return;
+        }
+
         //라이프 모드에서는 데미지가 크게 설정됨
         if (MissionManagerScript.instance.gameMode == 4)
         {

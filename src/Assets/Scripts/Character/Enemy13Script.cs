@@ -76,6 +76,10 @@ public class Enemy13Script : BaseEnemyScript
     }
 
     override public void damageProcess(float damage, bool isSilence){
+        if (armor <= 0) {
+            return;
+        }
+
         if (MissionManagerScript.instance.gameMode == 4) {
             damage *= 10;
         }

@@ -25,6 +25,10 @@ public class BaseBossScript : MonoBehaviour
 
     public virtual void damageProcess(float damage, bool isSilence)
     {
+        if (GameManagerScript.instance.boss <= 0)
+        {
+            return;
+        }
 
         if (MissionManagerScript.instance.gameMode == 4)
         {
