@@ -118,6 +118,33 @@ public class CombatTests : GameTest
     }
 
     [Fact]
+    public void InBoosterModeFocusSlowsAtTheBoostedLevelNotTheSavedOne()
+    {
+        Scenes.booster = true;
+        Play(user: new User());
+        Component[] slowed = { Spawn(Game.enemy1Script, 250, 300), Spawn(Game.enemy3Script.enemyShot1Script, -250, 300), Spawn(Game.boss4Script, 0, 400) };
+        float[] steps = new float[slowed.Length];
+        void Step(float[] into)
+        {
+            float[] y = slowed.Select(c => c.transform.position.y).ToArray();
+            Host.RunFrames(1);
+            for (int i = 0; i < slowed.Length; i++)
+            {
+                into[i] = slowed[i].transform.position.y - y[i];
+            }
+        }
+        Step(steps);
+
+        Host.Press("FocusButton");
+        float[] focused = new float[slowed.Length];
+        Step(focused);
+        for (int i = 0; i < slowed.Length; i++)
+        {
+            Assert.Equal(steps[i] * 0.10f, focused[i], 3);
+        }
+    }
+
+    [Fact]
     public void TheBeamDamagesWhatIsOnItsLineAndDrainsThirtyEnergyASecond()
     {
         Play(20, user: new User { shot9Level = 2, shot10Level = 2 });

@@ -70,6 +70,10 @@ public class BaseEnemyScript : MonoBehaviour
     public float getFocusSlowRate()
     {
         int level = MissionManagerScript.instance.user.shot10Level;
+        if (MissionManagerScript.instance.isBooster)
+        {
+            level = 9;
+        }
 
         float slowRate = (55 - level * 5) * 0.01f;
 

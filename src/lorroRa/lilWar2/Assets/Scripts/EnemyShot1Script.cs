@@ -74,6 +74,9 @@ public class EnemyShot1Script : MonoBehaviour {
 	
 	private float getFocusSlowRate () {
 		int shot10Level = MissionManagerScript.instance.user.shot10Level;
+		if (MissionManagerScript.instance.isBooster) {
+			shot10Level = 9;
+		}
 		float rate = ((55 - (shot10Level * 5)) * 0.01f);
 		return rate;
 	}

@@ -102,6 +102,10 @@ public class BaseBossScript : MonoBehaviour
     public float getFocusSlowRate()
     {
         var slowLv = MissionManagerScript.instance.user.shot10Level;
+        if (MissionManagerScript.instance.isBooster)
+        {
+            slowLv = 9;
+        }
         float slowRate = (55 - slowLv * 5) * 0.01f;
         return slowRate;
     }
