@@ -57,6 +57,17 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void APurchaseTheServerRefusesShowsItsMessage()
+    {
+        Open();
+        UnityPurchasing.SetPaying(true);
+        MissionManagerScript.instance.user.idx = 99;
+        Assert.True(Host.Click("BButton"));
+        Host.RunFrames(2);
+        Assert.Equal("Unknown user", TextOf("MessageText"));
+    }
+
+    [Fact]
     public void APurchaseTheServerMissedIsSentAgainOnClose()
     {
         Open();

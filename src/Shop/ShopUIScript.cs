@@ -227,6 +227,11 @@ public class ShopUIScript : MonoBehaviour, InAppPurchase.Callback {
             this.userProcess();
         } else {
             Debug.Log("jsonPurchaseProcess = " + json);
+
+            // 실패시 처리 결과 표시
+            this.messageText.text = apiDefault.status.message;
+
+            this.dialog.SetActive(true);
         }
     }
 
