@@ -123,24 +123,18 @@ public class CombatTests : GameTest
         Scenes.booster = true;
         Play(user: new User());
         Component[] slowed = { Spawn(Game.enemy1Script, 250, 300), Spawn(Game.enemy3Script.enemyShot1Script, -250, 300), Spawn(Game.boss4Script, 0, 400) };
-        float[] steps = new float[slowed.Length];
-        void Step(float[] into)
+        float Step(Component c)
         {
-            float[] y = slowed.Select(c => c.transform.position.y).ToArray();
+            float y = c.transform.position.y;
             Host.RunFrames(1);
-            for (int i = 0; i < slowed.Length; i++)
-            {
-                into[i] = slowed[i].transform.position.y - y[i];
-            }
+            return c.transform.position.y - y;
         }
-        Step(steps);
+        float[] steps = slowed.Select(Step).ToArray();
 
         Host.Press("FocusButton");
-        float[] focused = new float[slowed.Length];
-        Step(focused);
         for (int i = 0; i < slowed.Length; i++)
         {
-            Assert.Equal(steps[i] * 0.10f, focused[i], 3);
+            Assert.Equal(steps[i] * 0.10f, Step(slowed[i]), 3);
         }
     }
 
